@@ -63,7 +63,7 @@ public class Slenderman : MonoBehaviour {
 		RaycastHit hit = new RaycastHit();
 		// Anything within 1 unit ahead ends the frame early, so this frame has no static, movement
 		// or player speed change.
-		if (Physics.Raycast(new Vector3(transform.position.x, 0.5f, transform.position.y), transform.TransformDirection(Vector3.forward), out hit, 1)) {
+		if (Physics.Raycast(new Vector3(transform.position.x, 0.5f, transform.position.z), transform.TransformDirection(Vector3.forward), out hit, 1)) {
 			return;	
 		}
 		
