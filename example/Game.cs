@@ -50,7 +50,7 @@ public static class Game {
 		: v is CharacterMotorMovement ? Fields(v) : "" + v;
 	static string Fields(object v) => "(" + string.Join(", ", v.GetType().GetFields().Select(f => f.Name + " " + Text(f.GetValue(v)))) + ")";
 
-	// Each level's objects, named as the scripts find them; screen rects in pixels from the bottom left.
+	// The levels' objects, named as the scripts find them.
 	public static void Levels() {
 		var page = Make("GotPage", 0, 0, 0, 1, 1, typeof(GUIText), typeof(HideText));
 		GameObject.scene.Remove(page);

@@ -1,4 +1,4 @@
-// A test a job of shared/JOBS.md, through the example's levels, with the rules that the job rests on.
+// A test a job of shared/JOBS.md, through the example's levels, with the rules it rests on.
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -147,11 +147,11 @@ public class Jobs {
 		var interference = Find("Interference").GetComponent<GUITexture>();
 		var motor = Find("Player").GetComponent<CharacterMotor>();
 		// Seen at first, then the Player turns away.
-		foreach (var (z, moved, alpha, speed, on) in new[] { (30f, 0f, 0f, 5f, true), (8f, 0.08f, 0.16f, 2f, true), (4f, 0f, 0.25f, 5f, false) }) {
+		foreach (var (z, moved, alpha, on, speed, free) in new[] { (8f, 0f, 0.16f, true, 2f, true), (4f, 0f, 0.25f, true, 5f, false), (30f, 0.08f, 0.25f, false, 5f, false) }) {
 			slenderman.position = new Vector3(0, 1, z);
 			Engine.Frame();
 			Find("Player").localEulerAngles = new Vector3(0, 180, 0);
-			Assert.Equal((z - moved, 180f, alpha, alpha > 0, speed, on), (slenderman.position.z, slenderman.rotation.eulerAngles.y, interference.color.a, interference.enabled, motor.movement.maxForwardSpeed, motor.enabled));
+			Assert.Equal((z - moved, 180f, alpha, on, on, speed, free), (slenderman.position.z, slenderman.rotation.eulerAngles.y, interference.color.a, interference.enabled, slenderman.GetComponent<AudioSource>().isPlaying, motor.movement.maxForwardSpeed, motor.enabled));
 		}
 		Assert.Equal(2, log.ToString().Split("static").Length);
 	}

@@ -80,7 +80,7 @@ namespace UnityEngine {
 		public Transform parent;
 		public Vector3 localPosition, localEulerAngles, localScale = new Vector3(1, 1, 1);
 
-		// A child follows its parent's position and rotation; its offset is not turned, as it stands on the y axis here.
+		// A child follows its parent; its offset is not turned, as it lies on the y axis here.
 		public Vector3 position {
 			get => parent ? parent.position + localPosition : localPosition;
 			set => localPosition = parent ? value - parent.position : value;
@@ -300,7 +300,7 @@ namespace UnityEngine {
 	}
 
 	public static class GUI {
-		// Whether this frame's mouse release lands in the rect, given from the top left.
+		// This frame's mouse release in the rect, which is from the top left.
 		public static bool Button(Rect position, string text) => Input.mouseUp is Vector2 p && position.Contains(new Vector2(p.x, Screen.height - p.y));
 	}
 
@@ -317,10 +317,12 @@ namespace UnityEngine {
 	public static class Engine {
 		static HashSet<(Collider, Collider)> overlaps = new();
 
-		// OnMouseUp, OnTriggerEnter, Start, Update, OnGUI, then the level asked for.
+		// Start, OnTriggerEnter, OnMouseUp, Update, OnGUI, then the level asked for.
 		public static void Frame() {
-			foreach (var texture in GameObject.All<GUITexture>()) {
-				if (Input.mouseUp is Vector2 p && texture.enabled && texture.HitTest(p)) { Send(texture, "OnMouseUp"); }
+			var behaviours = GameObject.All<MonoBehaviour>();
+			foreach (var b in behaviours.Where(b => b.enabled && !b.started)) {
+				b.started = true;
+				Call(b, "Start");
 			}
 			var colliders = GameObject.All<Collider>().Where(c => c.enabled).ToArray();
 			foreach (var trigger in colliders.Where(c => c.isTrigger)) {
@@ -332,12 +334,11 @@ namespace UnityEngine {
 					}
 				}
 			}
-			var behaviours = GameObject.All<MonoBehaviour>();
-			foreach (var message in new[] { "Start", "Update", "OnGUI" }) {
-				foreach (var b in behaviours.Where(b => b && b.enabled && (message != "Start" || !b.started))) {
-					b.started = true;
-					Call(b, message);
-				}
+			foreach (var texture in GameObject.All<GUITexture>()) {
+				if (Input.mouseUp is Vector2 p && texture.enabled && texture.HitTest(p)) { Send(texture, "OnMouseUp"); }
+			}
+			foreach (var message in new[] { "Update", "OnGUI" }) {
+				foreach (var b in behaviours.Where(b => b && b.enabled)) { Call(b, message); }
 			}
 			Input.touches = new Touch[0];
 			Input.keyDown = KeyCode.None;
