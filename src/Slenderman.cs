@@ -70,7 +70,7 @@ public class Slenderman : MonoBehaviour {
 		var c = GameObject.Find("Interference").GetComponent<GUITexture>().color;		
 		// Player forward speed: 5 normally, 2 within 10 units; backward and sideways speeds are
 		// half, using integer division (5 gives 2, 2 gives 1).
-		int raase = 5;
+		int playerSpeed = 5;
 		// Within 5 units the creature stops moving and the player's motor and heartbeat are
 		// switched off.
 		if(distance <= 5) {
@@ -92,7 +92,7 @@ public class Slenderman : MonoBehaviour {
 				if(!audio.isPlaying) {
 					audio.PlayOneShot(StaticSound);
 				}
-				raase = 2;
+				playerSpeed = 2;
 			} else {
 				GameObject.Find("Interference").GetComponent<GUITexture>().enabled = false;
 				audio.Stop();
@@ -106,10 +106,10 @@ public class Slenderman : MonoBehaviour {
      		if (!frozen) { GetComponent<CharacterController>().Move(transform.forward*speed); }
 		}
 		
-		var mo = GameObject.Find("Player").GetComponent<CharacterMotor>();
-		mo.movement.maxForwardSpeed = raase;
-		mo.movement.maxBackwardsSpeed = raase/2;
-		mo.movement.maxSidewaysSpeed = raase/2;
+		var motor = GameObject.Find("Player").GetComponent<CharacterMotor>();
+		motor.movement.maxForwardSpeed = playerSpeed;
+		motor.movement.maxBackwardsSpeed = playerSpeed/2;
+		motor.movement.maxSidewaysSpeed = playerSpeed/2;
 		
 		frozen = false;
 	}
@@ -121,13 +121,11 @@ public class Slenderman : MonoBehaviour {
 		GameObject[] spawnPoints = GameObject.FindGameObjectsWithTag("SpawnPoint");
 	  	// Ceil of value times length then minus one gives 0 to length-1; a value of exactly 0
 	  	// would give -1.
-	  	int rnd = (int)Mathf.Ceil(UnityEngine.Random.value * (float)spawnPoints.Length);
+	  	int rnd = (int)Mathf.Ceil(UnityEngine.Random.value * spawnPoints.Length);
 	   	rnd--;
 		Debug.Log(rnd);
 
-		Vector3 tempVector;
 		Vector3 spawnPoint = spawnPoints[rnd].transform.position;
-     	tempVector = new Vector3(spawnPoint.x, transform.position.y, spawnPoints[rnd].transform.position.z);
-     	transform.position = tempVector;
+     	transform.position = new Vector3(spawnPoint.x, transform.position.y, spawnPoint.z);
 	}
 }
