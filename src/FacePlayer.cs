@@ -6,9 +6,9 @@ public class FacePlayer : MonoBehaviour {
 	// Use this for initialization
 	void Start () {		
 		// Flattening z to almost zero makes the mesh a flat billboard.
-		var mScale = gameObject.transform.localScale;       
-        mScale.z = 0.00001f;
-        gameObject.transform.localScale = mScale;
+		var scale = gameObject.transform.localScale;       
+        scale.z = 0.00001f;
+        gameObject.transform.localScale = scale;
 		target = GameObject.Find("Player").transform;
 		
 		GetComponent<MeshRenderer>().enabled = false;
@@ -21,13 +21,13 @@ public class FacePlayer : MonoBehaviour {
 		if (Vector3.Distance(target.position, transform.position) > 100) {
 			return;
 		}
-        gameObject.transform.rotation = GameObject.Find("Player").transform.rotation;
+        gameObject.transform.rotation = target.rotation;
         
-		var mScale = gameObject.transform.localScale;       
+		var scale = gameObject.transform.localScale;       
         // The negative y scale flips the quad so it is not drawn upside down after copying the
         // player's rotation.
-        mScale.y = -Mathf.Abs(mScale.y);
-        gameObject.transform.localScale = mScale;
+        scale.y = -Mathf.Abs(scale.y);
+        gameObject.transform.localScale = scale;
 		GetComponent<MeshRenderer>().enabled = true;
 	}
 }

@@ -15,7 +15,7 @@ public class HideText : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if((DateTime.Now - spawnTime).TotalSeconds > 6) {
-			UnityEngine.Object.Destroy(gameObject);	
+			Destroy(gameObject);	
 		}
 	}
 }

@@ -15,10 +15,10 @@ public class ScrollCameraScript : MonoBehaviour {
 		if( Input.touchCount == 1 ) {
 			Touch touch = Input.GetTouch(0);
 			if( touch.phase == TouchPhase.Moved ) {
-				Vector2 deltaPosition = Input.GetTouch(0).deltaPosition;
+				Vector2 deltaPosition = touch.deltaPosition;
 				// Moves the camera's parent, so the camera must have one. Negative deltas make the
 				// view follow the finger.
-				mainCamera.transform.parent.transform.Translate(-deltaPosition.x * speed, -deltaPosition.y * speed, 0);
+				mainCamera.transform.parent.Translate(-deltaPosition.x * speed, -deltaPosition.y * speed, 0);
 			}
 		}
 	}
