@@ -1,4 +1,4 @@
-// A test a job of shared/JOBS.md, through the example's levels, with the rules it rests on.
+// A test for each of the game's jobs, through the example's levels, with the rules they rest on.
 using System.IO;
 using System.Reflection;
 using UnityEngine;
